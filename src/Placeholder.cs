@@ -1,0 +1,5 @@
+/// <summary>
+/// Empty class with no members or behaviour.
+/// </summary>
+internal class Placeholder {
+}
