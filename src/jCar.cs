@@ -211,6 +211,9 @@ public class jCar : MonoBehaviour {
 			}
 		}
 		
+		// One turn of a driven wheel, over 60 since the wheels' rpm is per minute.
+		rpmtodist = 2 * Mathf.PI * wheels[doFront ? 0 : 2].col.radius / 60.0f;
+		
 		// Adds to the centre of mass the Rigidbody already has.
 		rigidbody.centerOfMass += shiftCentre;
 		
