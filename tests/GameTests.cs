@@ -126,7 +126,7 @@ public class GameTests
 		Assert.Equal("0.0", braked.Groups[4].Value);
 		Assert.Equal("1", braked.Groups[5].Value);
 		Assert.Contains("sound: truck stops engine", output);
-		Assert.Equal("off", Readout(output).Groups[7].Value);
+		Assert.Equal("off", braked.Groups[7].Value);
 		Play(ToScene1 + "hold 100" + Gas + " 60 480");
 		Assert.True(Find<jCar>().transform.position.x < -0.1f);
 	}
