@@ -53,7 +53,10 @@ namespace UnityEngine
 			{
 				foreach (MonoBehaviour b in Scripts()) Send(b, "FixedUpdate");
 				foreach (GameObject o in objects.ToArray())
-					if (o.live && o.GetComponent<Rigidbody>()) Move(o.GetComponent<Rigidbody>());
+				{
+					Rigidbody body = o.GetComponent<Rigidbody>();
+					if (o.live && body) Move(body);
+				}
 			}
 			foreach (MonoBehaviour b in Scripts()) Send(b, "Update");
 			GameObject eye = objects.Find(o => o.live && o.GetComponent<Camera>());
@@ -98,7 +101,10 @@ namespace UnityEngine
 			float dt = Time.deltaTime, force = 0, brake = 0, steer = 0;
 			List<WheelCollider> wheels = new List<WheelCollider>();
 			foreach (GameObject o in objects)
-				if (o.transform.parent == t && o.GetComponent<WheelCollider>()) wheels.Add(o.GetComponent<WheelCollider>());
+			{
+				WheelCollider wheel = o.GetComponent<WheelCollider>();
+				if (wheel && o.transform.parent == t) wheels.Add(wheel);
+			}
 			foreach (WheelCollider w in wheels)
 			{
 				force += w.motorTorque / w.radius;
