@@ -87,6 +87,7 @@ public static class Program
 			menu script = o.AddComponent<menu>();
 			script.skin = skin;
 			script.button = Named<AudioClip>("button click");
+			script.button.length = 0.3f;
 			script.Background = Named<Texture>("menu background");
 		}
 		else if (index == 1)

@@ -29,7 +29,11 @@ public class menu : MonoBehaviour {
 		if(GUI.Button(new Rect(Screen.width * 0.15f,Screen.height * 0.25f , Screen.width * 0.17f, Screen.height * 0.13f),"",skin.customStyles[5]))
 		{
 			Application.LoadLevel(1);
-			audio.PlayOneShot(button,5);
+			// The menu is unloaded with its scene, so the click plays on an object that outlives the load.
+			AudioSource click = new GameObject("click").AddComponent<AudioSource>();
+			DontDestroyOnLoad(click.gameObject);
+			click.PlayOneShot(button,5);
+			Destroy(click.gameObject, button.length);
 		}
 		
 		if(GUI.Button(new Rect(Screen.width * 0.15f,Screen.height * 0.4f , Screen.width * 0.17f, Screen.height * 0.13f),"",skin.customStyles[6]))

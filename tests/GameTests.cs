@@ -72,7 +72,7 @@ public class GameTests
 		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.pelvivel.monster.offroad.truck.driver", output);
 		Assert.Contains("OpenURL https://play.google.com/store/search?q=pelvivel&c=apps", output);
 		Assert.EndsWith("Quit\nsound: menu plays button click once at volume 5", output.Trim());
-		Assert.Contains("LoadLevel 1 (levels)\nsound: menu plays button click once at volume 5", Play("tap 200 200"));
+		Assert.Contains("LoadLevel 1 (levels)\nsound: click plays button click once at volume 5", Play("tap 200 200"));
 	}
 
 	[Fact]

@@ -23,12 +23,13 @@ namespace UnityEngine
 			Time.time = 0;
 			Time.timeScale = 1;
 			PlayerPrefs.Load();
+			objects.Clear();
 			Load(0);
 		}
 
 		static void Load(int index)
 		{
-			objects.Clear();
+			objects.RemoveAll(o => !o.kept);
 			Debug.logged.Clear();
 			next = -1;
 			Application.loadedLevel = index;
@@ -69,6 +70,7 @@ namespace UnityEngine
 			}
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
+			objects.RemoveAll(o => o.end <= Time.time);
 			if (next >= 0 && !quit) Load(next);
 			return !quit;
 		}

@@ -10,6 +10,10 @@ namespace UnityEngine
 	{
 		public virtual string name { get; set; }
 		public static implicit operator bool(Object o) { return o != null; }
+		/// <summary>The object stays when the next scene loads.</summary>
+		public static void DontDestroyOnLoad(Object target) { ((GameObject)target).kept = true; }
+		/// <summary>The object leaves the scene at the end of the frame t seconds on.</summary>
+		public static void Destroy(Object obj, float t) { ((GameObject)obj).end = Time.time + t; }
 	}
 
 	public class Component : Object
@@ -32,6 +36,8 @@ namespace UnityEngine
 		public Transform transform;
 		internal List<Component> components = new List<Component>();
 		bool on = true;
+		internal bool kept;
+		internal float end = float.MaxValue;
 		public bool active { get { return on; } }
 		internal bool live { get { return on && (!transform.parent || transform.parent.gameObject.live); } }
 
@@ -185,7 +191,7 @@ namespace UnityEngine
 	public class GUIStyleState { public Texture2D background; }
 	public class Texture : Object { }
 	public class Texture2D : Texture { }
-	public class AudioClip : Object { }
+	public class AudioClip : Object { public float length; }
 
 	public class AudioSource : Component
 	{
