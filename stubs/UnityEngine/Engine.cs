@@ -2,6 +2,7 @@
 // scene's objects and sends each frame's messages to their scripts. A plain model, no physics engine.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -79,7 +80,7 @@ namespace UnityEngine
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach (GameObject o in objects)
-				if (o.live) list.AddRange(o.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c));
+				if (o.live) list.AddRange(o.components.OfType<MonoBehaviour>());
 			return list;
 		}
 
@@ -127,8 +128,8 @@ namespace UnityEngine
 				Vector3 d = t.position - o.transform.position;
 				if (Mathf.Abs(d.x) * 2 > box.size.x || Mathf.Abs(d.y) * 2 > box.size.y || Mathf.Abs(d.z) * 2 > box.size.z) body.touching.Remove(box);
 				else if (body.touching.Add(box))
-					foreach (Component c in body.gameObject.components)
-						if (c is MonoBehaviour) Send((MonoBehaviour)c, "OnCollisionEnter", new Collision { gameObject = o });
+					foreach (MonoBehaviour script in body.gameObject.components.OfType<MonoBehaviour>())
+						Send(script, "OnCollisionEnter", new Collision { gameObject = o });
 			}
 		}
 	}
