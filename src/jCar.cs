@@ -155,8 +155,7 @@ public class jCar : MonoBehaviour {
 		{
 			for (int i = 0; i < 4; ++i)
 			{
-				WheelData wd = wheels[i];
-				WheelCollider wc = wd.col;
+				WheelCollider wc = wheels[i].col;
 				wc.suspensionDistance = suspensionDistance;
 				JointSpring spring = wc.suspensionSpring;
 				spring.spring = springs;
@@ -385,9 +384,7 @@ public class jCar : MonoBehaviour {
 		{
 			// Pitch 1 at idleRPM, plus 2.5 per (shiftUpRPM − idleRPM). Defaults at 1500 RPM: 1 +
 			// 1000 / 2000 × 2.5 = 2.25; clamped to 1–10.
-			float pitch = Mathf.Clamp(1.0f + ((motorRPM - idleRPM) / (shiftUpRPM-idleRPM) * 2.5f), 1, 10f);
-			
-			audioSource.pitch = pitch;
+			audioSource.pitch = Mathf.Clamp(1.0f + ((motorRPM - idleRPM) / (shiftUpRPM-idleRPM) * 2.5f), 1, 10f);
 			
 			// The sound keeps playing for killEngineSoundTimeout seconds after RPM falls to 100 or
 			// below.
