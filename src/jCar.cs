@@ -76,7 +76,7 @@ public class jCar : MonoBehaviour {
 	/// </summary>
 	private float[] efficiencyTable = new float[22] {
 		0.6f, 0.65f, 0.7f, 0.75f, 0.8f,
-		0.85f, 0.9f, 1.0f, 1.0f, 0.95f,		// about 4250
+		0.85f, 0.9f, 1.0f, 1.0f, 0.95f,		// up to 2500 rpm
 		0.8f, 0.7f, 0.6f, 0.5f, 0.45f,
 		0.4f, 0.36f, 0.33f, 0.3f, 0.2f,
 		0.1f, 0.05f };
